@@ -31,9 +31,8 @@ namespace AlbumMania.Helpers
             }
             else
             {
-                // Both values come from the last-write time with the clock part removed, so the
-                // comparison always returns the same date.
-                DateTime createDate = File.GetLastWriteTime(apath).Date;
+                // The earlier of the creation and last-write dates, with the clock part removed.
+                DateTime createDate = File.GetCreationTime(apath).Date;
                 DateTime lastDate = File.GetLastWriteTime(apath).Date;
                 if (lastDate.CompareTo(createDate) < 0)
                 {

@@ -450,15 +450,6 @@ namespace AlbumMania.ViewModels
             progressWindow.Owner = Application.Current.MainWindow;
             progressWindow.Show();
             await Task.Delay(100);
-            // The source folder is listed before it is checked for being empty, so the listing
-            // call receives "" when no folder has been chosen.
-            var photoFiles = new 撮影日時の取得().フォルダのファイルの一覧の取得(SelectedFolderFrom).ToArray();
-            SliderMax = photoFiles.Length;
-            SliderValue = 0;
-            progressWindow.ProgressBar.IsIndeterminate = false; // ★不定モードを解除
-            progressWindow.ProgressBar.Maximum = SliderMax;     // ★最大値を設定
-            int cnt = 0;
-            SliderValue = 0;
             if (SelectedFolderFrom == "")
             {
                 progressWindow.Close();
@@ -471,6 +462,14 @@ namespace AlbumMania.ViewModels
                 MessageBox.Show("分類先を指定してください", app.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
+            // The source folder is listed only after both folders are checked for being empty.
+            var photoFiles = new 撮影日時の取得().フォルダのファイルの一覧の取得(SelectedFolderFrom).ToArray();
+            SliderMax = photoFiles.Length;
+            SliderValue = 0;
+            progressWindow.ProgressBar.IsIndeterminate = false; // ★不定モードを解除
+            progressWindow.ProgressBar.Maximum = SliderMax;     // ★最大値を設定
+            int cnt = 0;
+            SliderValue = 0;
             foreach (string filePath in photoFiles)
             {
                 string folderPathTo = "";
