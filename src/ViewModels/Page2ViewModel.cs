@@ -135,6 +135,9 @@ namespace AlbumMania.ViewModels
         {
             if (memoItem == null) return;
 
+            // Reloaded first, so a memo added since the last load is not lost when the list is
+            // written back.
+            メモ項目リスト = ファイルの入出力.メモ項目群の読み込み();
             // Only the first item matching both Term and Memo is removed, so one exact duplicate
             // entry stays. Breaking right after Remove keeps the foreach from seeing the modified
             // list.
@@ -226,12 +229,12 @@ namespace AlbumMania.ViewModels
             if (result == true)
             {
                 // The list is reloaded before applying the edit so the change is applied to the
-                // current file content. Matching is by Term only, so the first entry of that month
-                // is updated, whichever one was clicked.
+                // current file content. Matching is by Term and Memo, as in DeleteMemoItem, so the
+                // entry that was clicked is updated even when its month holds several.
                 メモ項目リスト = ファイルの入出力.メモ項目群の読み込み();
                 foreach (var item in メモ項目リスト)
                 {
-                    if (item.Term == memoItem.Term)
+                    if (item.Term == memoItem.Term && item.Memo == memoItem.Memo)
                     {
                         item.Memo = InputWindow.Tag.ToString();
                         break;
