@@ -12,5 +12,7 @@ public class 撮影日時の取得Tests
         Assert.Equal(new DateTime(2021, 5, 3, 14, 7, 9), target.日時に変換("2021:05:03 14:07:09"));
         Assert.Null(target.日時に変換("EXIF情報なし"));
         Assert.Null(target.日時に変換("0000:00:00 00:00:00"));
+        Assert.Null(target.日時に変換("    :  :     :  :  "));
+        Assert.Null(target.日時に変換("2021:05"));
     }
 }

@@ -135,22 +135,30 @@ namespace AlbumMania.Helpers
             DateTime? factdate;
             if (str撮影時間 != "EXIF情報なし" && str撮影時間 != "アンサポートファイル")
             {
-                // Expects the EXIF layout "yyyy:MM:dd HH:mm:ss"; for example "2021:05:03 14:07:09"
-                // gives 2021-05-03 14:07:09. Shorter text throws.
-                int year = int.Parse(str撮影時間.Substring(0, 4));
-                int month = int.Parse(str撮影時間.Substring(5, 2));
-                int day = int.Parse(str撮影時間.Substring(8, 2));
-                int hour = int.Parse(str撮影時間.Substring(11, 2));
-                int minute = int.Parse(str撮影時間.Substring(14, 2));
-                int second = int.Parse(str撮影時間.Substring(17, 2));
-                int milisecond = 0;
-                // A year of 0 means the camera stored an empty date, so no date is returned.
-                if(year != 0)
+                try
                 {
-                    var myDateTime = new DateTime(year, month, day, hour, minute, second, milisecond);
-                    factdate = myDateTime;
+                    // Expects the EXIF layout "yyyy:MM:dd HH:mm:ss"; for example "2021:05:03 14:07:09"
+                    // gives 2021-05-03 14:07:09. Blank, shorter or impossible text, which some cameras
+                    // store for an unknown date, gives no date, as a year of 0 does.
+                    int year = int.Parse(str撮影時間.Substring(0, 4));
+                    int month = int.Parse(str撮影時間.Substring(5, 2));
+                    int day = int.Parse(str撮影時間.Substring(8, 2));
+                    int hour = int.Parse(str撮影時間.Substring(11, 2));
+                    int minute = int.Parse(str撮影時間.Substring(14, 2));
+                    int second = int.Parse(str撮影時間.Substring(17, 2));
+                    int milisecond = 0;
+                    // A year of 0 means the camera stored an empty date, so no date is returned.
+                    if(year != 0)
+                    {
+                        var myDateTime = new DateTime(year, month, day, hour, minute, second, milisecond);
+                        factdate = myDateTime;
+                    }
+                    else
+                    {
+                        factdate = null;
+                    }
                 }
-                else
+                catch (Exception ex) when (ex is FormatException || ex is ArgumentOutOfRangeException)
                 {
                     factdate = null;
                 }

@@ -186,16 +186,18 @@ namespace AlbumMania.ViewModels
             var result = InputWindow.ShowDialog();
             if (result == true)
             {
-                // If no memo exists yet for the month, nothing is changed, but the file is still
-                // rewritten and the list refreshed.
+                // If no memo exists yet for the month, the text is added as its first memo.
+                bool edited = false;
                 foreach (var item in メモ項目リスト)
                 {
                     if (item.Term == MyDisplayDate.ToString("yyyy-MM"))
                     {
                         item.Memo = InputWindow.Tag.ToString();
+                        edited = true;
                         break;
                     }
                 }
+                if (!edited) メモ項目リスト.Add(new MemoItem { Term = MyDisplayDate.ToString("yyyy-MM"), Memo = InputWindow.Tag.ToString() });
                 ファイルの入出力.メモ項目群の総書き込み(メモ項目リスト);
 
                 MemoItems.Clear();
