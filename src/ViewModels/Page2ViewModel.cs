@@ -162,7 +162,7 @@ namespace AlbumMania.ViewModels
             MemoItems = new ObservableCollection<MemoItem>(sortedItems);
         }
         [RelayCommand]
-        private void EditMemoItem2()
+        private void EditMonthMemo()
         {
             string strBefore = string.Empty;
             メモ項目リスト = ファイルの入出力.メモ項目群の読み込み();
@@ -372,7 +372,7 @@ namespace AlbumMania.ViewModels
             // 削除対象のファイル
             削除項目リスト = ファイルの入出力.削除指定ファイル群の読み込み();
             App app = (App)Application.Current;
-            // The path must match the layout MakeCatgories writes: target\yyyy\yyyy-MM, for
+            // The path must match the layout MakeCategories writes: target\yyyy\yyyy-MM, for
             // example target\2024\2024-03.
             string ToFolder = Path.Combine(SelectedFolderTo, MyDisplayDate.ToString("yyyy"), MyDisplayDate.ToString("yyyy") + "-" + MyDisplayDate.ToString("MM"));
             if (!Directory.Exists(ToFolder))
@@ -448,7 +448,7 @@ namespace AlbumMania.ViewModels
             }
         }
         [RelayCommand]
-        private async Task MakeCatgories()
+        private async Task MakeCategories()
         {
             App app = (App)Application.Current;
             var progressWindow = new ProgressWindow();

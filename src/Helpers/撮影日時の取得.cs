@@ -22,12 +22,12 @@ namespace AlbumMania.Helpers
         public DateTime? 撮影年月日の取得(string apath)
         {
             // Any failure to read the tag comes back as the text "EXIF情報なし", never null.
-            string exitdate = EXIF情報の取得(apath);
+            string exifdate = EXIF情報の取得(apath);
             // Text starting "System.String[]" means the array value could not be read, so fall
             // back to the file date.
-            if ( exitdate != "EXIF情報なし" &&  exitdate != "System.String[]")
+            if ( exifdate != "EXIF情報なし" &&  exifdate != "System.String[]")
             {
-                return 日時に変換(exitdate);
+                return 日時に変換(exifdate);
             }
             else
             {
@@ -57,7 +57,7 @@ namespace AlbumMania.Helpers
             }
             try
             {
-                BitmapMetadata bitmapMetadata1 =
+                BitmapMetadata bitmapMetadata =
                    (
                        (BitmapFrame)
                        BitmapFrame.Create(uri)).Metadata
@@ -76,7 +76,7 @@ namespace AlbumMania.Helpers
 
                 try
                 {
-                    ContainsQuery = bitmapMetadata1.ContainsQuery(query);
+                    ContainsQuery = bitmapMetadata.ContainsQuery(query);
                 }
                 catch (System.NullReferenceException e)
                 {
@@ -87,7 +87,7 @@ namespace AlbumMania.Helpers
 
                 if (ContainsQuery == true)
                 {
-                    object tempValue = (object)bitmapMetadata1.GetQuery(query);
+                    object tempValue = (object)bitmapMetadata.GetQuery(query);
                     if (tempValue != null)
                     {
                         exifstr = tempValue.ToString();
