@@ -1,9 +1,5 @@
 // Stand-in for the WindowsAPICodePack shell package, which no package registry here serves.
 // Only the members the program calls; the folder picker hands on to WPF's own OpenFolderDialog.
-namespace Microsoft.WindowsAPICodePack.Shell
-{
-}
-
 namespace Microsoft.WindowsAPICodePack.Dialogs
 {
     public enum CommonFileDialogResult

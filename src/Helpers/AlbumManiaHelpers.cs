@@ -1,6 +1,5 @@
 using AlbumMania.Models;
 using AlbumMania.ViewModels;
-using Microsoft.WindowsAPICodePack.Shell;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

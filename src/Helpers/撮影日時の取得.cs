@@ -17,7 +17,7 @@ namespace AlbumMania.Helpers
     {
         public string[] フォルダのファイルの一覧の取得(string folderPath)
         {
-            return Directory.GetFiles(folderPath).ToArray();
+            return Directory.GetFiles(folderPath);
         }
         public DateTime? 撮影年月日の取得(string apath)
         {
@@ -58,9 +58,7 @@ namespace AlbumMania.Helpers
             try
             {
                 BitmapMetadata bitmapMetadata =
-                   (
-                       (BitmapFrame)
-                       BitmapFrame.Create(uri)).Metadata
+                   BitmapFrame.Create(uri).Metadata
                    as BitmapMetadata;
 
                 //撮影日時のタグ
@@ -87,7 +85,7 @@ namespace AlbumMania.Helpers
 
                 if (ContainsQuery == true)
                 {
-                    object tempValue = (object)bitmapMetadata.GetQuery(query);
+                    object tempValue = bitmapMetadata.GetQuery(query);
                     if (tempValue != null)
                     {
                         exifstr = tempValue.ToString();
@@ -146,12 +144,10 @@ namespace AlbumMania.Helpers
                     int hour = int.Parse(str撮影時間.Substring(11, 2));
                     int minute = int.Parse(str撮影時間.Substring(14, 2));
                     int second = int.Parse(str撮影時間.Substring(17, 2));
-                    int milisecond = 0;
                     // A year of 0 means the camera stored an empty date, so no date is returned.
                     if(year != 0)
                     {
-                        var myDateTime = new DateTime(year, month, day, hour, minute, second, milisecond);
-                        factdate = myDateTime;
+                        factdate = new DateTime(year, month, day, hour, minute, second);
                     }
                     else
                     {

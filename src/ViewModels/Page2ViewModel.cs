@@ -346,7 +346,7 @@ namespace AlbumMania.ViewModels
             {
                 // UseShellExecute opens the file with the program registered for its type. Any
                 // failure is only written to the console.
-                var process = Process.Start(new ProcessStartInfo
+                Process.Start(new ProcessStartInfo
                 {
                     FileName = photoPath,
                     UseShellExecute = true,
@@ -371,7 +371,6 @@ namespace AlbumMania.ViewModels
         {
             // 削除対象のファイル
             削除項目リスト = ファイルの入出力.削除指定ファイル群の読み込み();
-            App app = (App)Application.Current;
             // The path must match the layout MakeCategories writes: target\yyyy\yyyy-MM, for
             // example target\2024\2024-03.
             string ToFolder = Path.Combine(SelectedFolderTo, MyDisplayDate.ToString("yyyy"), MyDisplayDate.ToString("yyyy") + "-" + MyDisplayDate.ToString("MM"));
@@ -387,7 +386,7 @@ namespace AlbumMania.ViewModels
             // The short delay lets the progress window render before the file listing blocks the
             // UI thread.
             await Task.Delay(100);
-            var photoFiles = new 撮影日時の取得().フォルダのファイルの一覧の取得(ToFolder).ToArray();
+            var photoFiles = new 撮影日時の取得().フォルダのファイルの一覧の取得(ToFolder);
             SliderMax = photoFiles.Length;
             SliderValue = 0;
             progressWindow.ProgressBar.IsIndeterminate = false; // ★不定モードを解除
@@ -468,7 +467,7 @@ namespace AlbumMania.ViewModels
                 return;
             }
             // The source folder is listed only after both folders are checked for being empty.
-            var photoFiles = new 撮影日時の取得().フォルダのファイルの一覧の取得(SelectedFolderFrom).ToArray();
+            var photoFiles = new 撮影日時の取得().フォルダのファイルの一覧の取得(SelectedFolderFrom);
             SliderMax = photoFiles.Length;
             SliderValue = 0;
             progressWindow.ProgressBar.IsIndeterminate = false; // ★不定モードを解除
@@ -536,7 +535,7 @@ namespace AlbumMania.ViewModels
                 // and every matching memo is joined with a trailing space.
                 if ((value.Term.Contains(myValueYm)) && (value.Memo != null))
                 {
-                    memo += value.Memo.ToString() + " ";
+                    memo += value.Memo + " ";
                 }
             }
 

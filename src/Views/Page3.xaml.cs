@@ -73,7 +73,7 @@ public partial class Page3 : Page
                 {
                     // Matching notes are joined with a trailing space; with no match the result is
                     // empty.
-                    memos += item.Memo.ToString() + " ";
+                    memos += item.Memo + " ";
                 }
             }
         }
