@@ -177,13 +177,13 @@ namespace AlbumMania.ViewModels
                     break;
                 }
             }
-            var InputWindow = new InputWindow
+            var inputWindow = new InputWindow
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = new InputViewModel { InputText = strBefore },
                 Title = "メモの編集"
             };
-            var result = InputWindow.ShowDialog();
+            var result = inputWindow.ShowDialog();
             if (result == true)
             {
                 // If no memo exists yet for the month, the text is added as its first memo.
@@ -192,12 +192,12 @@ namespace AlbumMania.ViewModels
                 {
                     if (item.Term == MyDisplayDate.ToString("yyyy-MM"))
                     {
-                        item.Memo = InputWindow.Tag.ToString();
+                        item.Memo = inputWindow.Tag.ToString();
                         edited = true;
                         break;
                     }
                 }
-                if (!edited) メモ項目リスト.Add(new MemoItem { Term = MyDisplayDate.ToString("yyyy-MM"), Memo = InputWindow.Tag.ToString() });
+                if (!edited) メモ項目リスト.Add(new MemoItem { Term = MyDisplayDate.ToString("yyyy-MM"), Memo = inputWindow.Tag.ToString() });
                 ファイルの入出力.メモ項目群の総書き込み(メモ項目リスト);
 
                 MemoItems.Clear();
@@ -221,13 +221,13 @@ namespace AlbumMania.ViewModels
             if (memoItem == null) return;
 
             string strBefore = memoItem.Memo ?? string.Empty;
-            var InputWindow = new InputWindow
+            var inputWindow = new InputWindow
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = new InputViewModel { InputText = strBefore },
                 Title = "メモの編集"
             };
-            var result = InputWindow.ShowDialog();
+            var result = inputWindow.ShowDialog();
             if (result == true)
             {
                 // The list is reloaded before applying the edit so the change is applied to the
@@ -238,7 +238,7 @@ namespace AlbumMania.ViewModels
                 {
                     if (item.Term == memoItem.Term && item.Memo == memoItem.Memo)
                     {
-                        item.Memo = InputWindow.Tag.ToString();
+                        item.Memo = inputWindow.Tag.ToString();
                         break;
                     }
                 }
@@ -267,18 +267,18 @@ namespace AlbumMania.ViewModels
             if (memoItem == null) return;
 
             string strBefore = memoItem.Memo ?? string.Empty;
-            var InputWindow = new InputWindow
+            var inputWindow = new InputWindow
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = new InputViewModel { InputText = strBefore },
                 Title = "メモの追加"
             };
-            var result = InputWindow.ShowDialog();
+            var result = inputWindow.ShowDialog();
             if (result == true)
             {
                 var newMemoItem = new MemoItem
                 {
-                    Memo = InputWindow.Tag.ToString(),
+                    Memo = inputWindow.Tag.ToString(),
                     Term = MyDisplayDate.ToString("yyyy-MM")
                 };
                 // The new entry is appended as another item even if the month already has a memo,
